@@ -415,17 +415,17 @@ namespace Project
 			if(this.caoWs != null)
 			{
 				// Released in the reverse order of creation in Form1_Load.
-				Marshal.ReleaseComObject(this.caoWs); 
+				if(Marshal.IsComObject(this.caoWs)) Marshal.ReleaseComObject(this.caoWs);
 				this.caoWs = null;
 			}
 			if(this.caoWss != null)
 			{
-				Marshal.ReleaseComObject(this.caoWss); 
+				if(Marshal.IsComObject(this.caoWss)) Marshal.ReleaseComObject(this.caoWss);
 				this.caoWss = null;
 			}
 			if(this.caoEng != null)
 			{
-				Marshal.ReleaseComObject(this.caoEng);
+				if(Marshal.IsComObject(this.caoEng)) Marshal.ReleaseComObject(this.caoEng);
 				this.caoEng = null;
 			}
 		}
@@ -491,9 +491,9 @@ namespace Project
 					// The Controllers collection is a separate COM reference and is released along
 					// with the controller.
 					caoCtrls.Remove(caoCtrl.Name);
-					Marshal.ReleaseComObject(caoCtrl);
+					if(Marshal.IsComObject(caoCtrl)) Marshal.ReleaseComObject(caoCtrl);
 					caoCtrl = null;
-					Marshal.ReleaseComObject(caoCtrls);
+					if(Marshal.IsComObject(caoCtrls)) Marshal.ReleaseComObject(caoCtrls);
 					caoCtrls = null;
 				}
 				// With no controller, as on close while disconnected, only the buttons are reset.
