@@ -480,21 +480,28 @@ namespace Project
 				timerMeasure.Stop();
 				if(this.caoCtrl != null)
 				{
-					int[] param = {0,0};
-					// Outputs are switched off before removal, because afterwards nothing here can
-					// reach the device.
-					this.caoCtrl.Execute("ControlIO",param);
-					int[] param2 = {1,0};
-					this.caoCtrl.Execute("ControlIO",param2);
-					this.caoCtrl.Execute("SetHeater",0);
-					CaoControllers caoCtrls = caoWs.Controllers;
-					// The Controllers collection is a separate COM reference and is released along
-					// with the controller.
-					caoCtrls.Remove(caoCtrl.Name);
-					if(Marshal.IsComObject(caoCtrl)) Marshal.ReleaseComObject(caoCtrl);
-					caoCtrl = null;
-					if(Marshal.IsComObject(caoCtrls)) Marshal.ReleaseComObject(caoCtrls);
-					caoCtrls = null;
+					try
+					{
+						int[] param = {0,0};
+						// Outputs are switched off before removal, because afterwards nothing here can
+						// reach the device.
+						this.caoCtrl.Execute("ControlIO",param);
+						int[] param2 = {1,0};
+						this.caoCtrl.Execute("ControlIO",param2);
+						this.caoCtrl.Execute("SetHeater",0);
+					}
+					finally
+					{
+						// Removed and released even when the sensor does not answer above.
+						CaoControllers caoCtrls = caoWs.Controllers;
+						// The Controllers collection is a separate COM reference and is released along
+						// with the controller.
+						caoCtrls.Remove(caoCtrl.Name);
+						if(Marshal.IsComObject(caoCtrl)) Marshal.ReleaseComObject(caoCtrl);
+						caoCtrl = null;
+						if(Marshal.IsComObject(caoCtrls)) Marshal.ReleaseComObject(caoCtrls);
+						caoCtrls = null;
+					}
 				}
 				// With no controller, as on close while disconnected, only the buttons are reset.
 				// If a step above throws, the buttons keep their state.

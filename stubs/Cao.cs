@@ -1,6 +1,6 @@
 // Stand-in for the ORiN2 CAO engine and its USBRH2 provider (CaoProv.StrawberryLinux.USBRH2).
 // The real engine is COM and the sensor a USB device, neither of which can be had here: the
-// sensor is plugged in when USBRH2_SENSOR names a file, whose text is the reading, and what the
+// sensor is plugged in while USBRH2_SENSOR names a file, whose text is the reading, and what the
 // program sends to the sensor is written to standard error.
 using System;
 using System.Collections.Generic;
@@ -57,14 +57,21 @@ namespace ORiN2.interop.CAO
 			{
 				throw new InvalidOperationException("The workspace already holds the controller " + name + ".");
 			}
+			Sensor();
+			CaoController ctrl = new CaoController(name);
+			controllers.byName.Add(name, ctrl);
+			return ctrl;
+		}
+
+		// The sensor's file while it is plugged in; a command to an unplugged sensor throws.
+		internal static string Sensor()
+		{
 			string sensor = Environment.GetEnvironmentVariable("USBRH2_SENSOR");
 			if (String.IsNullOrEmpty(sensor) || !File.Exists(sensor))
 			{
 				throw new IOException("USBRH2 sensor not found.");
 			}
-			CaoController ctrl = new CaoController(name);
-			controllers.byName.Add(name, ctrl);
-			return ctrl;
+			return sensor;
 		}
 	}
 
@@ -99,6 +106,7 @@ namespace ORiN2.interop.CAO
 
 		public object Execute(string command, object param)
 		{
+			string sensor = CaoWorkspace.Sensor();
 			switch (command)
 			{
 				case "ControlIO":
@@ -119,7 +127,7 @@ namespace ORiN2.interop.CAO
 				case "GetVers":
 					return "1.00 (stand-in)";
 				case "GetTempHumidTrue":
-					string[] reading = File.ReadAllText(Environment.GetEnvironmentVariable("USBRH2_SENSOR"))
+					string[] reading = File.ReadAllText(sensor)
 						.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 					if (reading.Length != 2)
 					{

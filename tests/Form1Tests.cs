@@ -140,6 +140,12 @@ namespace Project.Tests
 			Assert.Equal(allOff, Sent());
 			Assert.Equal(new[] { "btnConnect" }, Enabled());
 			Assert.Null(Click("btnConnect"));
+
+			// Unplugged: the box shows, and the controller is removed all the same.
+			File.Delete(sensor);
+			Assert.Equal("Failed to disconnect USBRH.", Click("btnDisconnect"));
+			File.WriteAllText(sensor, "23.5 41.2");
+			Field<CaoWorkspace>("caoWs").AddController("USBRH", "CaoProv.StrawberryLinux.USBRH2", "", "");
 		}
 
 		[Fact]
