@@ -107,7 +107,7 @@ namespace Project
 			this.btnConnect.TabIndex = 4;
 			this.btnConnect.Text = "Connect";
 			this.btnConnect.UseVisualStyleBackColor = true;
-			this.btnConnect.Click += new System.EventHandler(this.btnConnectRobot_Click);
+			this.btnConnect.Click += new System.EventHandler(this.btnConnect_Click);
 			// 
 			// btnRedOn
 			// 
@@ -161,7 +161,7 @@ namespace Project
 			this.btnDisconnect.TabIndex = 32;
 			this.btnDisconnect.Text = "Disconnect";
 			this.btnDisconnect.UseVisualStyleBackColor = true;
-			this.btnDisconnect.Click += new System.EventHandler(this.btnDisconnectRobot_Click);
+			this.btnDisconnect.Click += new System.EventHandler(this.btnDisconnect_Click);
 			// 
 			// pnlGrn
 			// 
@@ -410,7 +410,7 @@ namespace Project
 		{
 			// Must run before the workspace is released, because removing the controller goes
 			// through caoWs.
-			btnDisconnectRobot_Click(sender,e);	// 動作中に終了したとき向け
+			btnDisconnect_Click(sender,e);	// 動作中に終了したとき向け
 
 			if(this.caoWs != null)
 			{
@@ -432,10 +432,10 @@ namespace Project
 
 
 		/// <summary>
-		/// btnConnectRobot_Click
+		/// btnConnect_Click
 		/// USBRHへの接続
 		/// </summary>
-		private void btnConnectRobot_Click(object sender, EventArgs e)
+		private void btnConnect_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -461,7 +461,7 @@ namespace Project
 			{
 				// If AddController succeeded before the failure, this switches outputs off and
 				// removes the controller again; otherwise it only resets the buttons.
-				btnDisconnectRobot_Click(sender,e);
+				btnDisconnect_Click(sender,e);
 				MessageBox.Show("USBRHの接続に失敗しました。\n" + ex.Message.ToString(),"Failed to connect USBRH.", MessageBoxButtons.OK, MessageBoxIcon.Error); 
 			}
 			
@@ -469,10 +469,10 @@ namespace Project
 
 
 		/// <summary>
-		/// btnDisconnectRobot_Click
+		/// btnDisconnect_Click
 		/// USBRHとの接続解除
 		/// </summary>
-		private void btnDisconnectRobot_Click(object sender, EventArgs e) 
+		private void btnDisconnect_Click(object sender, EventArgs e) 
 		{
 			try
 			{
