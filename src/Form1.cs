@@ -694,14 +694,11 @@ namespace Project
 		{
 			try
 			{
-				object temphumid;
-				double[] param = new double[2];
 				// The result must be a double array with temperature at index 0 and humidity at
 				// index 1; any other type throws on the cast and is reported below.
-				temphumid = caoCtrl.Execute("GetTempHumidTrue","");
-				param = (double[])temphumid;
-				tBoxTemp.Text = param[0].ToString();
-				tBoxHumid.Text = param[1].ToString();
+				double[] temphumid = (double[])caoCtrl.Execute("GetTempHumidTrue","");
+				tBoxTemp.Text = temphumid[0].ToString();
+				tBoxHumid.Text = temphumid[1].ToString();
 			}
 			catch(Exception ex)
 			{
